@@ -22,6 +22,13 @@ namespace DCv2
         int MoveWindowToDesktop([In] IntPtr TopLevelWindow, [In, MarshalAs(UnmanagedType.LPStruct)] Guid CurrentDesktop);
     }
     //*********************************************
+    //* CVirtualDesktopManager class
+    //*********************************************
+    [ComImport, Guid("aa509086-5ca9-4c25-8f95-589d3c07b48a")]
+    class CVirtualDesktopManager
+    {
+    }
+    //*********************************************
     //* VirtualDesktopManager class
     //*********************************************
     public class VirtualDesktopManager
