@@ -68,6 +68,7 @@ public class UC_WelComePage : UserControl, IComponentConnector
     this.InitializeComponent();
     this.DataContext = (object) this._welcome_data;
     this.list_Welcome.Add("PELRAVEL Center");
+    this.Compare_IsSupport_Component();
     DataCenter._MainWindow.Stackpanel_R1.Visibility = Visibility.Collapsed;
     DataCenter._MainWindow.StackPanel_L1.Visibility = Visibility.Collapsed;
     DataCenter._MainWindow.DCv2_Border_Whole_Page_MainItem.Visibility = Visibility.Collapsed;

@@ -17,6 +17,8 @@ namespace DCv2
         public string DisplayStr { get; set; }
         [DataMember(Name = "IsSupport")]
         public bool IsSupport { get; set; }
+        [DataMember(Name = "InstructionURL")]
+        public string InstructionURL { get; set; }
     }
     /// <summary>
     /// Absent keys leave defaults: null strings, 0 for UpdateStatus and a null DefinePackage.
