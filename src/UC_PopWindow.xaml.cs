@@ -67,7 +67,9 @@ namespace DCv2
 
         private void Btn_WindowsUpdate_Yes_Click(object sender, RoutedEventArgs e)
         {
-
+            DataCenter._MainWindow.Grid_Notify.Visibility = Visibility.Hidden;
+            DataCenter._MainWindow.Canvas_PopWindow.Visibility = Visibility.Hidden;
+            DataCenter._MainWindow.DCv2_Border_Whole_Page_Mask.Visibility = Visibility.Hidden;
         }
 
         private void Btn_WindowsUpdate_No_Click(object sender, RoutedEventArgs e)
