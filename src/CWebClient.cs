@@ -21,6 +21,7 @@ namespace DCv2
         WebClient client_Post = null;
 
         public string SerialNumber = "";
+        public string ServerHost = "https://register.vendor.example"; //Registration server of both URLs
         public string type;
 
         /// <summary>
@@ -58,7 +59,7 @@ namespace DCv2
                     NameValueCollection nvc = new NameValueCollection();
                     // The serial is sent as unpadded URL-safe Base64, e.g. "AB1" becomes "QUIx".
                     nvc.Add("b", EncodeBase64Url(barCode)); //POST parameter name is b
-                    string checkurl = $"https://register.vendor.example/ap_register/{sType}_check/";
+                    string checkurl = $"{ServerHost}/ap_register/{sType}_check/";
                     client_Post.UploadValuesAsync(new Uri(checkurl), nvc);
 
                 }
@@ -98,7 +99,7 @@ namespace DCv2
                     }
 
                     // barCode and BootTime are inserted into the URL without escaping.
-                    string uploadurl = $"https://register.vendor.example/ap_register/{sType}/{barCode}?b={BootTime}&s=Liveupdate";
+                    string uploadurl = $"{ServerHost}/ap_register/{sType}/{barCode}?b={BootTime}&s=Liveupdate";
                     client_Post.DownloadStringAsync(new Uri(uploadurl));
                 }
             }
