@@ -92,6 +92,7 @@ namespace DCv2
             if (!DataCenter.ucs.bNever_Remind_SDK && File.Exists(packagedSDK) && installed != null
                 && Version.TryParse(FileVersionInfo.GetVersionInfo(packagedSDK).FileVersion, out packaged) && packaged > installed)
             {
+                Get_PlatformInfo(); //The update reads the platform type
                 DataCenter.bShow_Update_SDK = true;
                 Dispatcher.BeginInvoke(new Action(() => Change_Loading_window(true, 1)));
                 return;
@@ -105,24 +106,12 @@ namespace DCv2
         /// </summary>
         internal void Communication_To_SDK_than_Loading_UI()
         {
-            try
+            DataCenter.PELRAVEL_Central_Server_Status = Get_PlatformInfo();
+            if (!DataCenter.PELRAVEL_Central_Server_Status)
             {
-                byte[] reply = C_Client.SendData(9999, C_Features.CMD_PlatformInfo);
-                DataCenter.PlatformInfo = EX_JSON.JSONDeSerializer<Struct_PlatformInfo>(Encoding.UTF8.GetString(reply));
-            }
-            catch (Exception ex)
-            {
-                DataCenter.PELRAVEL_Central_Server_Status = false;
-                Show_SDK_Install_Incomplete("no platform info from SDK: " + ex.Message);
+                Show_SDK_Install_Incomplete("no platform info from SDK");
                 return;
             }
-            DataCenter.PELRAVEL_Central_Server_Status = true;
-            // As EX_EventHandler does: the user's settings over the reply, an empty HID list for none.
-            if (DataCenter.PlatformInfo.HIDInfo_Ext == null)
-                DataCenter.PlatformInfo.HIDInfo_Ext = new List<Struct_Ext_HIDInfo_V1>();
-            DataCenter.PlatformInfo.UI_Platform = DataCenter.ucs.UI_Style;
-            DataCenter.PlatformInfo.DisplayLCID = DataCenter.ucs.OS_LCID;
-            DataCenter.PlatformInfo.Degree_Temperature = DataCenter.ucs.Temperature;
 
             Dispatcher.BeginInvoke(new Action(() =>
             {
@@ -140,6 +129,30 @@ namespace DCv2
                 else
                     new Thread(PreLoading_UI).Start();
             }));
+        }
+
+        /// <summary>
+        /// Asks the SDK for the platform info and sets it as EX_EventHandler does: the user's
+        /// settings over the reply, an empty HID list for none. False without a usable reply.
+        /// </summary>
+        private bool Get_PlatformInfo()
+        {
+            try
+            {
+                byte[] reply = C_Client.SendData(9999, C_Features.CMD_PlatformInfo);
+                DataCenter.PlatformInfo = EX_JSON.JSONDeSerializer<Struct_PlatformInfo>(Encoding.UTF8.GetString(reply));
+            }
+            catch (Exception ex)
+            {
+                DataCenter.DynamicLoading.Print("Get_PlatformInfo ex = " + ex.Message);
+                return false;
+            }
+            if (DataCenter.PlatformInfo.HIDInfo_Ext == null)
+                DataCenter.PlatformInfo.HIDInfo_Ext = new List<Struct_Ext_HIDInfo_V1>();
+            DataCenter.PlatformInfo.UI_Platform = DataCenter.ucs.UI_Style;
+            DataCenter.PlatformInfo.DisplayLCID = DataCenter.ucs.OS_LCID;
+            DataCenter.PlatformInfo.Degree_Temperature = DataCenter.ucs.Temperature;
+            return true;
         }
 
         /// <summary>
