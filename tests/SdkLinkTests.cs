@@ -96,6 +96,8 @@ namespace DCv2.Tests
         public void Load_Plugins_AddsTheSamplePlugin_AndSkipsAndLogsADllThatCannotLoad()
         {
             DataCenter.DynamicLoading.List_IPlugin_UI.Clear();
+            uint marker = (uint)new Random().Next(1000, int.MaxValue);
+            DataCenter.PlatformInfo = new Struct_PlatformInfo { UI_Platform = marker, DisplayLCID = 1033 };
             string folder = TestHelpers.New_Temp_Folder();
             File.Copy(Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "SamplePlugin.dll"), Path.Combine(folder, "SamplePlugin.dll"));
             File.WriteAllBytes(Path.Combine(folder, "Broken.dll"), new byte[] { 0x4d, 0x5a, 0x00, 0x01, 0x02 });
@@ -107,11 +109,13 @@ namespace DCv2.Tests
                 Assert.Equal(1001, loaded.ID);
                 Assert.Equal("Sample Plugin", loaded.ComponentName);
                 string log = File.ReadAllText(Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "CS_CommonAPI.log"));
+                Assert.Contains("Sample Plugin platform UI = " + marker + ", LCID = 1033", log);
                 Assert.Contains("dependency=" + Path.Combine(folder, "Broken.dll") + " operation=Load_Plugins", log);
             }
             finally
             {
                 DataCenter.DynamicLoading.List_IPlugin_UI.Clear();
+                DataCenter.PlatformInfo = null;
                 Directory.Delete(folder, true);
             }
         }
