@@ -154,13 +154,13 @@ namespace DCv2
         /// <summary>
         /// 23 is 16 spaces of indentation plus "&lt;value&gt;", as Write_File writes it. Text runs
         /// up to the first '&lt;', so "                &lt;value&gt;True&lt;/value&gt;" gives
-        /// "True". Shorter lines throw.
+        /// "True", and the entities Write_File escapes are decoded. Shorter lines throw.
         /// </summary>
         internal string Get_Word(string input)
         {
             //<value>True</value>
             string[] splitword = input.Substring(23).Split('<');
-            return splitword[0];
+            return System.Net.WebUtility.HtmlDecode(splitword[0]);
 
         }
 
@@ -179,7 +179,8 @@ namespace DCv2
 
         /// <summary>
         /// For each rule, including inherited ones, that is not already FullControl, adds an allow
-        /// FullControl rule for the same identity. A failing rule is ignored and the loop
+        /// FullControl rule for the current user, so IO at the user's account can use the file;
+        /// other identities keep the rules they have. A failing rule is ignored and the loop
         /// continues.
         /// </summary>
         private void SetAccessRights(string fileName)
@@ -189,7 +190,7 @@ namespace DCv2
 
             foreach (FileSystemAccessRule rule in rules)
             {
-                string user = rule.IdentityReference.Value;
+                string user = System.Security.Principal.WindowsIdentity.GetCurrent().Name;
 
                 if (rule.FileSystemRights != FileSystemRights.FullControl)
                 {
@@ -211,8 +212,8 @@ namespace DCv2
 
         #region Write_File
         /// <summary>
-        /// Builds the XML text by hand. Values go in through ToString() without escaping, so a
-        /// '&lt;' in a string cuts it short on the next read.
+        /// Builds the XML text by hand. Values are written in the invariant culture, as To_double
+        /// reads them, with '&lt;', '&amp;' and quotes escaped.
         /// </summary>
         internal bool Write_File(User_Config_Struct input, string path)
         {
@@ -233,7 +234,7 @@ namespace DCv2
                 foreach (PropertyInfo n in (input.GetType()).GetProperties())
                 {
                     TotalF = TotalF + @"            <setting name=""" + n.Name + @""" serializeAs=""String"">
-                <value>" + (n.GetValue(input, null)).ToString() + @"</value>
+                <value>" + System.Net.WebUtility.HtmlEncode(Convert.ToString(n.GetValue(input, null), CultureInfo.InvariantCulture)) + @"</value>
             </setting>
 ";
                 }
@@ -267,13 +268,13 @@ namespace DCv2
 
                 //IO crash, return a default
                 DataCenter.DynamicLoading.Print("Write_File ex=" + e.ToString());
-                // Retries once. The retry's result is not returned, so the caller sees false even
-                // if the second attempt succeeded.
+                // Retries once and returns the retry's result.
                 if (!b_Write_Retrying)
                 {
                     b_Write_Retrying = true;
-                    Write_File(input, path);
+                    bool bRetry = Write_File(input, path);
                     b_Write_Retrying = false;
+                    return bRetry;
                 }
                 return false;
             }
