@@ -36,7 +36,7 @@ namespace DCv2
                     string GetDetectResult = System.Text.Encoding.UTF8.GetString(ByteArrayData);//byte array to string.
                     DataCenter.PlatformInfo = EX_JSON.JSONDeSerializer<Struct_PlatformInfo>(GetDetectResult);//JSON to Struct.
 
-                    DataCenter.DynamicLoading.Print("CurUserIsAdmin = " + DataCenter.PlatformInfo.CurUserIsAdmin.ToString());
+                    DataCenter.DynamicLoading.Print("CurUserIsAdmin = " + DataCenter.PlatformInfo?.CurUserIsAdmin.ToString());
 
                     if (DataCenter.PlatformInfo != null)
                     {

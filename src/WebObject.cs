@@ -54,8 +54,9 @@ namespace DCv2
                 stream.Write(paraUTF8, 0, paraUTF8.Length);
                 stream.Close();
 
-                // HTTP error statuses throw a WebException with ProtocolError status.
-                WebResponse webResponse = webRequest.GetResponse();
+                // HTTP error statuses throw a WebException with ProtocolError status. The response is
+                // disposed when this block is left, also when reading it throws.
+                using WebResponse webResponse = webRequest.GetResponse();
                 stream = webResponse.GetResponseStream();
                 StreamReader read = new StreamReader(stream);
                 string temp = read.ReadToEnd();
@@ -68,6 +69,9 @@ namespace DCv2
             }
             catch (System.Net.WebException e)
             {
+                // An error status's response holds the connection until it is closed.
+                if (e.Response != null)
+                    e.Response.Close();
                 DataCenter.DynamicLoading.Print("A WebException has been caught.");
                 DataCenter.DynamicLoading.Print(e.ToString());
                 // Records the status name. Statuses not listed leave sWebException empty.
