@@ -142,8 +142,8 @@ namespace DCv2
 
 		/// <summary>
 		/// Returns true when the current Windows user appears in the built-in Administrators group
-		/// as listed by net localgroup. Failures inside the PowerShell call are only logged, and
-		/// the file is still read afterwards.
+		/// as listed by net localgroup. Failures inside the PowerShell call are only logged. The
+		/// file from an earlier run is deleted first, so a failed query reads no file or an empty one.
 		/// </summary>
 		public bool Check_UserAccount_IsAdmin_V3()
 		{
@@ -161,6 +161,7 @@ namespace DCv2
 
 			try
 			{
+				File.Delete(System.IO.Path.Combine(Environment.GetFolderPath(Environment.SpecialFolder.LocalApplicationData), "user.dat"));
 				//利用管理者權限取得所有 Administratros管理者名稱
 				using (System.Management.Automation.PowerShell PowerShellInstance = System.Management.Automation.PowerShell.Create())
 				{
@@ -191,7 +192,8 @@ namespace DCv2
 			FilePath = System.IO.Path.Combine(Environment.GetFolderPath(Environment.SpecialFolder.LocalApplicationData), "user.dat");
 			string line = "";
 			bool StartAdmin = false;
-			using (StreamReader sr = new StreamReader(FilePath, Encoding.UTF8))
+			// A missing file reads as empty, so no member is found.
+			using (StreamReader sr = File.Exists(FilePath) ? new StreamReader(FilePath, Encoding.UTF8) : new StreamReader(Stream.Null))
 			{
 				while ((line = sr.ReadLine()) != null)
 				{
@@ -577,8 +579,9 @@ namespace DCv2
 			}
 		}
 
-		private void Btn_Remove_OlderCenter_Click(object sender, RoutedEventArgs e)
+		private async void Btn_Remove_OlderCenter_Click(object sender, RoutedEventArgs e)
 		{
+			System.Windows.Input.Mouse.OverrideCursor = System.Windows.Input.Cursors.Wait;
 			DataCenter._w_loading.cv_update.Visibility = Visibility.Collapsed;
 			DataCenter._w_loading.cv_loading.Visibility = Visibility.Visible;
 			DataCenter._w_loading.cv_notify_Remove_DC_CC_BC.Visibility = Visibility.Collapsed;
@@ -614,8 +617,8 @@ namespace DCv2
 			{
 			}
 
-			// The three removals run one at a time, each waited on. The installed flag is cleared
-			// once Invoke returns, even when errors were logged.
+			// The three removals run one at a time, each awaited so the window stays responsive. The
+			// installed flag is cleared once Invoke returns, even when errors were logged.
 			TK_DC = Task.Factory.StartNew(() =>
 			{
 				if (DataCenter.bInstalled_DC)
@@ -637,8 +640,8 @@ namespace DCv2
 					}
 				}
 			});
-			TK_DC.Wait();
-			System.Threading.Thread.Sleep(100);
+			await TK_DC;
+			await Task.Delay(100);
 			TK_CC = Task.Factory.StartNew(() =>
 			{
 				if (DataCenter.bInstalled_CC)
@@ -660,8 +663,8 @@ namespace DCv2
 					}
 				}
 			});
-			TK_CC.Wait();
-			System.Threading.Thread.Sleep(100);
+			await TK_CC;
+			await Task.Delay(100);
 			TK_BC = Task.Factory.StartNew(() =>
 			{
 				if (DataCenter.bInstalled_BC)
@@ -683,9 +686,8 @@ namespace DCv2
 					}
 				}
 			});
-			TK_BC.Wait();
-			System.Threading.Thread.Sleep(100);
-			System.Windows.Input.Mouse.OverrideCursor = System.Windows.Input.Cursors.Wait;
+			await TK_BC;
+			await Task.Delay(100);
 
 			DataCenter._w_loading.cv_update.Visibility = Visibility.Collapsed;
 			DataCenter._w_loading.cv_loading.Visibility = Visibility.Visible;
