@@ -188,10 +188,10 @@ namespace DCv2
             FileSecurity fSecurity = File.GetAccessControl(fileName);
             var rules = fSecurity.GetAccessRules(true, true, typeof(System.Security.Principal.NTAccount));
 
+            string user = System.Security.Principal.WindowsIdentity.GetCurrent().Name;
+
             foreach (FileSystemAccessRule rule in rules)
             {
-                string user = System.Security.Principal.WindowsIdentity.GetCurrent().Name;
-
                 if (rule.FileSystemRights != FileSystemRights.FullControl)
                 {
                     FileSecurity currentAccessControl = File.GetAccessControl(fileName);
