@@ -66,7 +66,7 @@ public class UC_WelComePage : UserControl, IComponentConnector
   public UC_WelComePage()
   {
     this.InitializeComponent();
-    this.DataContext = (object) this._welcome_data;
+    this.DataContext = this._welcome_data;
     this.list_Welcome.Add("PELRAVEL Center");
     this.Compare_IsSupport_Component();
     DataCenter._MainWindow.Stackpanel_R1.Visibility = Visibility.Collapsed;
@@ -76,8 +76,7 @@ public class UC_WelComePage : UserControl, IComponentConnector
 
   private void Compare_IsSupport_Component()
   {
-    EX_Support exSupport = (EX_Support) null;
-    exSupport = new EX_Support(DataCenter.PlatformInfo);
+    EX_Support exSupport = new EX_Support(DataCenter.PlatformInfo);
     try
     {
       List<PackageDetailV1> definePackage = DataCenter.PlatformInfo.PackageData.DefinePackage;
@@ -109,8 +108,8 @@ public class UC_WelComePage : UserControl, IComponentConnector
   private void Change_Style_Page(string str)
   {
     this.str_Current = str;
-    int num1 = this.list_Welcome.IndexOf(this.str_Current);
-    if (num1 == this.list_Welcome.Count - 1 || num1 == 0)
+    int pageIndex = this.list_Welcome.IndexOf(this.str_Current);
+    if (pageIndex == this.list_Welcome.Count - 1 || pageIndex == 0)
       this.bt_Skip.Visibility = Visibility.Collapsed;
     else
       this.bt_Skip.Visibility = Visibility.Visible;
@@ -120,7 +119,7 @@ public class UC_WelComePage : UserControl, IComponentConnector
         return;
       case "PELRAVEL Center":
         this._welcome_data.Title = "PELRAVEL Center";
-        this._welcome_data.Display = this.TryFindResource((object) "T_DC_PELRAVEL_WelCome") as string;
+        this._welcome_data.Display = this.TryFindResource("T_DC_PELRAVEL_WelCome") as string;
         this._welcome_data.img_Display_Visible = Visibility.Collapsed;
         this._welcome_data.Storyboard_Welcome_Visible = Visibility.Visible;
         this._welcome_data.Vedio_Visible = Visibility.Collapsed;
@@ -134,7 +133,7 @@ public class UC_WelComePage : UserControl, IComponentConnector
         this.br_DisplayStr.Height = 768.0;
         if (DataCenter.PlatformInfo.UI_Platform == 9U)
         {
-          this._welcome_data.Main_Image = this.TryFindResource((object) "PNG_DCv2_mlg_bg_welcome") as BitmapImage;
+          this._welcome_data.Main_Image = this.TryFindResource("PNG_DCv2_mlg_bg_welcome") as BitmapImage;
           this._welcome_data.Storyboard_Welcome_Visible = Visibility.Collapsed;
           this._welcome_data.img_Display_Visible = Visibility.Visible;
           this.img_Display.Width = 1550.0;
@@ -154,7 +153,7 @@ public class UC_WelComePage : UserControl, IComponentConnector
         }
         else if (DataCenter.PlatformInfo.UI_Platform == 12U)
         {
-          this._welcome_data.Main_Image = this.TryFindResource((object) "PNG_DCv2_mlg_bg_welcome") as BitmapImage;
+          this._welcome_data.Main_Image = this.TryFindResource("PNG_DCv2_mlg_bg_welcome") as BitmapImage;
           this._welcome_data.Storyboard_Welcome_Visible = Visibility.Collapsed;
           this._welcome_data.img_Display_Visible = Visibility.Visible;
           this.stack_Title.Visibility = Visibility.Visible;
@@ -164,7 +163,7 @@ public class UC_WelComePage : UserControl, IComponentConnector
         }
         else if (DataCenter.PlatformInfo.UI_Platform == 13U || DataCenter.PlatformInfo.UI_Platform == 14U || DataCenter.PlatformInfo.UI_Platform == 15U || DataCenter.PlatformInfo.UI_Platform == 16U)
         {
-          this._welcome_data.Main_Image = this.TryFindResource((object) "PNG_DCv2_mlg_bg_welcome") as BitmapImage;
+          this._welcome_data.Main_Image = this.TryFindResource("PNG_DCv2_mlg_bg_welcome") as BitmapImage;
           this._welcome_data.Storyboard_Welcome_Visible = Visibility.Collapsed;
           this._welcome_data.img_Display_Visible = Visibility.Visible;
           this.stack_Title.Visibility = Visibility.Visible;
@@ -176,8 +175,7 @@ public class UC_WelComePage : UserControl, IComponentConnector
         {
           if (this.storyBoard_welcome == null)
           {
-            this.storyBoard_welcome = new Storyboard();
-            this.storyBoard_welcome = (Storyboard) this.TryFindResource((object) "storyboard_welcome");
+            this.storyBoard_welcome = (Storyboard) this.TryFindResource("storyboard_welcome");
             this.storyBoard_welcome.Begin();
           }
           else
@@ -202,21 +200,21 @@ public class UC_WelComePage : UserControl, IComponentConnector
         this.br_DisplayStr.Margin = new Thickness(213.0, 463.0, 0.0, 0.0);
         this.br_DisplayStr.Width = 1100.0;
         this.br_DisplayStr.Height = 256.0;
-        this._welcome_data.Title = this.TryFindResource((object) "SmartImage_Welcome_Component") as string;
-        this._welcome_data.Display = this.TryFindResource((object) "SmartImage_Welcome_Title") as string;
-        this._welcome_data.Main_Image = this.TryFindResource((object) "PNG_img_ai_folder") as BitmapImage;
-        this._welcome_data.imageSource1 = this.TryFindResource((object) "PNG_ic_aitag") as BitmapImage;
-        this._welcome_data.imageSource2 = this.TryFindResource((object) "PNG_ic_aifolder") as BitmapImage;
-        this._welcome_data.imageSource3 = this.TryFindResource((object) "PNG_ic_aisearch") as BitmapImage;
-        this._welcome_data.SubTitle1 = this.TryFindResource((object) "SmartImage_Welcome_SubTitle1") as string;
-        this._welcome_data.SubTitle2 = this.TryFindResource((object) "SmartImage_Welcome_SubTitle2") as string;
-        this._welcome_data.SubTitle3 = this.TryFindResource((object) "SmartImage_Welcome_SubTitle3") as string;
-        this._welcome_data.SubDisplay1 = this.TryFindResource((object) "SmartImage_Welcome_SubDescription1") as string;
-        this._welcome_data.SubDisplay2 = this.TryFindResource((object) "SmartImage_Welcome_SubDescription2") as string;
-        this._welcome_data.SubDisplay3 = this.TryFindResource((object) "SmartImage_Welcome_SubDescription3") as string;
-        int num2 = DataCenter.PlatformInfo.PackageData.DefinePackage.FindIndex(x => x.Component.Equals(str));
-        if (num2 > -1)
-          this._welcome_data.VedioLink = DataCenter.PlatformInfo.PackageData.DefinePackage[num2].InstructionURL;
+        this._welcome_data.Title = this.TryFindResource("SmartImage_Welcome_Component") as string;
+        this._welcome_data.Display = this.TryFindResource("SmartImage_Welcome_Title") as string;
+        this._welcome_data.Main_Image = this.TryFindResource("PNG_img_ai_folder") as BitmapImage;
+        this._welcome_data.imageSource1 = this.TryFindResource("PNG_ic_aitag") as BitmapImage;
+        this._welcome_data.imageSource2 = this.TryFindResource("PNG_ic_aifolder") as BitmapImage;
+        this._welcome_data.imageSource3 = this.TryFindResource("PNG_ic_aisearch") as BitmapImage;
+        this._welcome_data.SubTitle1 = this.TryFindResource("SmartImage_Welcome_SubTitle1") as string;
+        this._welcome_data.SubTitle2 = this.TryFindResource("SmartImage_Welcome_SubTitle2") as string;
+        this._welcome_data.SubTitle3 = this.TryFindResource("SmartImage_Welcome_SubTitle3") as string;
+        this._welcome_data.SubDisplay1 = this.TryFindResource("SmartImage_Welcome_SubDescription1") as string;
+        this._welcome_data.SubDisplay2 = this.TryFindResource("SmartImage_Welcome_SubDescription2") as string;
+        this._welcome_data.SubDisplay3 = this.TryFindResource("SmartImage_Welcome_SubDescription3") as string;
+        int smartImageIndex = DataCenter.PlatformInfo.PackageData.DefinePackage.FindIndex(x => x.Component.Equals(str));
+        if (smartImageIndex > -1)
+          this._welcome_data.VedioLink = DataCenter.PlatformInfo.PackageData.DefinePackage[smartImageIndex].InstructionURL;
         this._welcome_data.Vedio_Visible = Visibility.Visible;
         this._welcome_data.Sub1_Visible = Visibility.Visible;
         this._welcome_data.Sub2_Visible = Visibility.Visible;
@@ -237,19 +235,19 @@ public class UC_WelComePage : UserControl, IComponentConnector
         this.br_DisplayStr.Margin = new Thickness(213.0, 463.0, 0.0, 0.0);
         this.br_DisplayStr.Width = 1100.0;
         this.br_DisplayStr.Height = 256.0;
-        this._welcome_data.Title = this.TryFindResource((object) "NoiceCancel_Welcome_Component") as string;
-        this._welcome_data.Display = this.TryFindResource((object) "NoiceCancel_Welcome_Title") as string;
-        this._welcome_data.Main_Image = this.TryFindResource((object) "PNG_img_noisecancellation") as BitmapImage;
-        this._welcome_data.imageSource1 = this.TryFindResource((object) "PNG_ic_noise") as BitmapImage;
-        this._welcome_data.imageSource2 = this.TryFindResource((object) "PNG_ic_optimized") as BitmapImage;
-        this._welcome_data.SubTitle1 = this.TryFindResource((object) "NoiceCancel_Welcome_SubTitle1") as string;
-        this._welcome_data.SubTitle2 = this.TryFindResource((object) "NoiceCancel_Welcome_SubTitle2") as string;
-        this._welcome_data.SubDisplay1 = this.TryFindResource((object) "NoiceCancel_Welcome_SubDescription1") as string;
-        this._welcome_data.SubDisplay2 = this.TryFindResource((object) "NoiceCancel_Welcome_SubDescription2") as string;
+        this._welcome_data.Title = this.TryFindResource("NoiceCancel_Welcome_Component") as string;
+        this._welcome_data.Display = this.TryFindResource("NoiceCancel_Welcome_Title") as string;
+        this._welcome_data.Main_Image = this.TryFindResource("PNG_img_noisecancellation") as BitmapImage;
+        this._welcome_data.imageSource1 = this.TryFindResource("PNG_ic_noise") as BitmapImage;
+        this._welcome_data.imageSource2 = this.TryFindResource("PNG_ic_optimized") as BitmapImage;
+        this._welcome_data.SubTitle1 = this.TryFindResource("NoiceCancel_Welcome_SubTitle1") as string;
+        this._welcome_data.SubTitle2 = this.TryFindResource("NoiceCancel_Welcome_SubTitle2") as string;
+        this._welcome_data.SubDisplay1 = this.TryFindResource("NoiceCancel_Welcome_SubDescription1") as string;
+        this._welcome_data.SubDisplay2 = this.TryFindResource("NoiceCancel_Welcome_SubDescription2") as string;
         this._welcome_data.Vedio_Visible = Visibility.Visible;
-        int num3 = DataCenter.PlatformInfo.PackageData.DefinePackage.FindIndex(x => x.Component.Equals(str));
-        if (num3 > -1)
-          this._welcome_data.VedioLink = DataCenter.PlatformInfo.PackageData.DefinePackage[num3].InstructionURL;
+        int soundTuneIndex = DataCenter.PlatformInfo.PackageData.DefinePackage.FindIndex(x => x.Component.Equals(str));
+        if (soundTuneIndex > -1)
+          this._welcome_data.VedioLink = DataCenter.PlatformInfo.PackageData.DefinePackage[soundTuneIndex].InstructionURL;
         this._welcome_data.Sub1_Visible = Visibility.Visible;
         this._welcome_data.Sub2_Visible = Visibility.Visible;
         this._welcome_data.Sub3_Visible = Visibility.Collapsed;
@@ -269,18 +267,18 @@ public class UC_WelComePage : UserControl, IComponentConnector
         this.br_DisplayStr.Margin = new Thickness(213.0, 463.0, 0.0, 0.0);
         this.br_DisplayStr.Width = 1100.0;
         this.br_DisplayStr.Height = 256.0;
-        this._welcome_data.Title = this.TryFindResource((object) "SystemDiag_Welcome_Component") as string;
-        this._welcome_data.Display = this.TryFindResource((object) "SystemDiag_Welcome_Title") as string;
-        this._welcome_data.Main_Image = this.TryFindResource((object) "PNG_img_systemdiagnosis") as BitmapImage;
-        this._welcome_data.imageSource1 = this.TryFindResource((object) "PNG_ic_aielectricity") as BitmapImage;
-        this._welcome_data.imageSource2 = this.TryFindResource((object) "PNG_ic_ssd") as BitmapImage;
-        this._welcome_data.SubTitle1 = this.TryFindResource((object) "SystemDiag_Welcome_SubTitle1") as string;
-        this._welcome_data.SubTitle2 = this.TryFindResource((object) "SystemDiag_Welcome_SubTitle2") as string;
-        this._welcome_data.SubDisplay1 = this.TryFindResource((object) "SystemDiag_Welcome_SubDescription1") as string;
-        this._welcome_data.SubDisplay2 = this.TryFindResource((object) "SystemDiag_Welcome_SubDescription2") as string;
-        int num4 = DataCenter.PlatformInfo.PackageData.DefinePackage.FindIndex(x => x.Component.Equals(str));
-        if (num4 > -1)
-          this._welcome_data.VedioLink = DataCenter.PlatformInfo.PackageData.DefinePackage[num4].InstructionURL;
+        this._welcome_data.Title = this.TryFindResource("SystemDiag_Welcome_Component") as string;
+        this._welcome_data.Display = this.TryFindResource("SystemDiag_Welcome_Title") as string;
+        this._welcome_data.Main_Image = this.TryFindResource("PNG_img_systemdiagnosis") as BitmapImage;
+        this._welcome_data.imageSource1 = this.TryFindResource("PNG_ic_aielectricity") as BitmapImage;
+        this._welcome_data.imageSource2 = this.TryFindResource("PNG_ic_ssd") as BitmapImage;
+        this._welcome_data.SubTitle1 = this.TryFindResource("SystemDiag_Welcome_SubTitle1") as string;
+        this._welcome_data.SubTitle2 = this.TryFindResource("SystemDiag_Welcome_SubTitle2") as string;
+        this._welcome_data.SubDisplay1 = this.TryFindResource("SystemDiag_Welcome_SubDescription1") as string;
+        this._welcome_data.SubDisplay2 = this.TryFindResource("SystemDiag_Welcome_SubDescription2") as string;
+        int systemDiagIndex = DataCenter.PlatformInfo.PackageData.DefinePackage.FindIndex(x => x.Component.Equals(str));
+        if (systemDiagIndex > -1)
+          this._welcome_data.VedioLink = DataCenter.PlatformInfo.PackageData.DefinePackage[systemDiagIndex].InstructionURL;
         this._welcome_data.Vedio_Visible = this._welcome_data.VedioLink != null ? Visibility.Visible : Visibility.Collapsed;
         this._welcome_data.Sub1_Visible = Visibility.Visible;
         this._welcome_data.Sub2_Visible = Visibility.Visible;
@@ -294,7 +292,7 @@ public class UC_WelComePage : UserControl, IComponentConnector
     if (this.list_Welcome.Count > 1)
       this.Change_Style_Page(this.list_Welcome[1]);
     else
-      this.Bt_Skip_Click((object) null, (RoutedEventArgs) null);
+      this.Bt_Skip_Click(null, null);
   }
 
   private void Bt_Skip_Click(object sender, RoutedEventArgs e)
@@ -345,7 +343,7 @@ public class UC_WelComePage : UserControl, IComponentConnector
   {
     int index = this.list_Welcome.IndexOf(this.str_Current);
     if (index == this.list_Welcome.Count - 1)
-      this.Bt_Skip_Click((object) null, (RoutedEventArgs) null);
+      this.Bt_Skip_Click(null, null);
     else
       this.Change_Style_Page(this.list_Welcome[index + 1]);
   }
@@ -359,7 +357,7 @@ public class UC_WelComePage : UserControl, IComponentConnector
     if (this._contentLoaded)
       return;
     this._contentLoaded = true;
-    Application.LoadComponent((object) this, new Uri("/DCv2;component/uc_welcomepage.xaml", UriKind.Relative));
+    Application.LoadComponent(this, new Uri("/DCv2;component/uc_welcomepage.xaml", UriKind.Relative));
   }
 
   [GeneratedCode("PresentationBuildTasks", "4.0.0.0")]
