@@ -190,7 +190,7 @@ namespace DCv2
                     {
                         // A missing skin file clears the resource instead of keeping the previous
                         // image.
-                        _resource[key] = (BitmapImage)null;
+                        _resource[key] = null;
                     }
                 }
             }

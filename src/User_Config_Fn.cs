@@ -83,10 +83,10 @@ namespace DCv2
                                         pr.SetValue(list, Convert.ToBoolean(Get_Word(str_readall[i + 1])));
 
                                     if (pr.PropertyType.Name.Equals("UInt32"))
-                                        pr.SetValue(list, (UInt32)Convert.ToUInt32(Get_Word(str_readall[i + 1])));
+                                        pr.SetValue(list, Convert.ToUInt32(Get_Word(str_readall[i + 1])));
 
                                     if (pr.PropertyType.Name.Equals("Int32"))
-                                        pr.SetValue(list, (Int32)(Convert.ToInt32(Get_Word(str_readall[i + 1]))));
+                                        pr.SetValue(list, Convert.ToInt32(Get_Word(str_readall[i + 1])));
 
                                     if (pr.PropertyType.Name.Equals("Double"))
                                         pr.SetValue(list, To_double(Get_Word(str_readall[i + 1])));
@@ -171,8 +171,7 @@ namespace DCv2
         internal double To_double(string input)//why this has be separate into a function, because of the name comflict
         {
             double n;
-            var globalCulture = CultureInfo.InvariantCulture;
-            bool isNumeric = double.TryParse(input, System.Globalization.NumberStyles.AllowDecimalPoint, globalCulture, out n);
+            double.TryParse(input, System.Globalization.NumberStyles.AllowDecimalPoint, CultureInfo.InvariantCulture, out n);
             return n;
 
         }
@@ -247,10 +246,7 @@ namespace DCv2
                 // Encoding.UTF8 makes the writer emit a byte-order mark.
                 using (StreamWriter f2 = new StreamWriter(path, false, System.Text.Encoding.UTF8))
                 {
-                    UTF8Encoding utf8Encoding = new UTF8Encoding(true);
-                    Byte[] encodedBytes = utf8Encoding.GetBytes(TotalF);
-                    char[] encodedChars = System.Text.Encoding.UTF8.GetString(encodedBytes).ToCharArray();
-                    f2.Write(encodedChars, 0, encodedChars.Length);
+                    f2.Write(TotalF);
                     f2.Flush();//#Issue:.NET捨棄user.config - 2021/06/16 add
                     f2.Close();
                     f2.Dispose();
