@@ -147,7 +147,6 @@ namespace DCv2
 		/// </summary>
 		public bool Check_UserAccount_IsAdmin_V3()
 		{
-			bool userIsAdmin = false;
 			List<string> admin_name = new List<string>();
 			var administratorsGroup = new SecurityIdentifier(WellKnownSidType.BuiltinAdministratorsSid, null);
 			var account = administratorsGroup.Translate(typeof(NTAccount)).ToString();
@@ -171,7 +170,7 @@ namespace DCv2
 					// must stay equal.
 					PowerShellInstance.AddScript("net localgroup " + quotedAccount + " > \"" + System.IO.Path.Combine(Environment.GetFolderPath(Environment.SpecialFolder.LocalApplicationData), "user.dat") + "\"");
 					// Invoke execution on the pipeline (collecting output)
-					var PSOutput = PowerShellInstance.Invoke();
+					PowerShellInstance.Invoke();
 
 					var errors = PowerShellInstance.Streams.Error;
 					if (errors != null && errors.Count > 0)
@@ -188,8 +187,7 @@ namespace DCv2
 				DataCenter.DynamicLoading.Print("error in powershell: " + ex);
 			}
 
-			string FilePath = "";
-			FilePath = System.IO.Path.Combine(Environment.GetFolderPath(Environment.SpecialFolder.LocalApplicationData), "user.dat");
+			string FilePath = System.IO.Path.Combine(Environment.GetFolderPath(Environment.SpecialFolder.LocalApplicationData), "user.dat");
 			string line = "";
 			bool StartAdmin = false;
 			// A missing file reads as empty, so no member is found.
@@ -384,8 +382,8 @@ namespace DCv2
 						// 60-byte command gives a 68-byte message.
 						Array.Resize(ref CMD_AutoUpdateSDK, CMD_AutoUpdateSDK.Length + cmd_v1.Length);
 						Array.Copy(cmd_v1, 0, CMD_AutoUpdateSDK, 8, cmd_v1.Length);
-						byte[] XX = null;
-						Task TK = Task.Factory.StartNew(() => XX = CS_CommonAPI.C_Client.SendData(9999, CMD_AutoUpdateSDK));
+						byte[] reply = null;
+						Task TK = Task.Factory.StartNew(() => reply = CS_CommonAPI.C_Client.SendData(9999, CMD_AutoUpdateSDK));
 						// Wait blocks the UI thread until the service replies.
 						TK.Wait();
 
@@ -398,21 +396,21 @@ namespace DCv2
 						// stops the flow with the incomplete-install notice. Any other reply, null
 						// included, is only logged and loading continues while waiting for the
 						// result.
-						bool SDK_Update_Resut = XX != null && XX.Length == 1 && XX[0] == 1;
-						if (SDK_Update_Resut)
+						bool SDK_Update_Result = reply != null && reply.Length == 1 && reply[0] == 1;
+						if (SDK_Update_Result)
 						{
 							DataCenter.DynamicLoading.Print("SDK update request accepted.");
 						}
 						else
 						{
-							if (XX != null && XX.Length == 1 && (XX[0] == 2 || XX[0] == 3))
+							if (reply != null && reply.Length == 1 && (reply[0] == 2 || reply[0] == 3))
 							{
-								DataCenter.DynamicLoading.Print("Update SDK failed. Return Value = " + XX[0]);
+								DataCenter.DynamicLoading.Print("Update SDK failed. Return Value = " + reply[0]);
 								DataCenter._MainWindow.Show_SDK_Install_Incomplete("SDK update request was rejected");
 								return;
 							}
-							string xxString = XX != null && XX.Length > 0 ? BitConverter.ToString(XX) : "empty";
-							DataCenter.DynamicLoading.Print("SDK update response is inconclusive. Return Value = " + xxString + "; wait for installation result.");
+							string replyString = reply != null && reply.Length > 0 ? BitConverter.ToString(reply) : "empty";
+							DataCenter.DynamicLoading.Print("SDK update response is inconclusive. Return Value = " + replyString + "; wait for installation result.");
 						}
 
 						DataCenter._MainWindow.Grid_Notify.Dispatcher.BeginInvoke(new Action(() =>
@@ -506,8 +504,8 @@ namespace DCv2
 										0xff, 0xff, 0xff, 0xfc };
 						Array.Resize(ref CMD_AutoUpdateSDK, CMD_AutoUpdateSDK.Length + cmd_v1.Length);
 						Array.Copy(cmd_v1, 0, CMD_AutoUpdateSDK, 8, cmd_v1.Length);
-						byte[] XX = null;
-						Task TK = Task.Factory.StartNew(() => XX = CS_CommonAPI.C_Client.SendData(9999, CMD_AutoUpdateSDK));
+						byte[] reply = null;
+						Task TK = Task.Factory.StartNew(() => reply = CS_CommonAPI.C_Client.SendData(9999, CMD_AutoUpdateSDK));
 						TK.Wait();
 
 						//PELRAVEL Center SDK.exe自動更新
@@ -515,21 +513,21 @@ namespace DCv2
 						string installed_pelravel_central_ver1 = myFileVersionInfo3.FileVersion;
 						DataCenter.DynamicLoading.Print("Update PELRAVEL Center SDK.exe version=" + installed_pelravel_central_ver1);
 
-						bool SDK_Update_Resut = XX != null && XX.Length == 1 && XX[0] == 1;
-						if (SDK_Update_Resut)
+						bool SDK_Update_Result = reply != null && reply.Length == 1 && reply[0] == 1;
+						if (SDK_Update_Result)
 						{
 							DataCenter.DynamicLoading.Print("SDK update request accepted.");
 						}
 						else
 						{
-							if (XX != null && XX.Length == 1 && (XX[0] == 2 || XX[0] == 3))
+							if (reply != null && reply.Length == 1 && (reply[0] == 2 || reply[0] == 3))
 							{
-								DataCenter.DynamicLoading.Print("Update SDK failed. Return Value = " + XX[0]);
+								DataCenter.DynamicLoading.Print("Update SDK failed. Return Value = " + reply[0]);
 								DataCenter._MainWindow.Show_SDK_Install_Incomplete("SDK update request was rejected");
 								return;
 							}
-							string xxString = XX != null && XX.Length > 0 ? BitConverter.ToString(XX) : "empty";
-							DataCenter.DynamicLoading.Print("SDK update response is inconclusive. Return Value = " + xxString + "; wait for installation result.");
+							string replyString = reply != null && reply.Length > 0 ? BitConverter.ToString(reply) : "empty";
+							DataCenter.DynamicLoading.Print("SDK update response is inconclusive. Return Value = " + replyString + "; wait for installation result.");
 						}
 
 						DataCenter._MainWindow.Grid_Notify.Dispatcher.BeginInvoke(new Action(() =>
@@ -626,7 +624,7 @@ namespace DCv2
 					using (System.Management.Automation.PowerShell PowerShellInstance = System.Management.Automation.PowerShell.Create())
 					{
 						PowerShellInstance.AddScript("get-appxpackage *9426SYVANOINTERNATION.DragonCenter* | Remove-appxpackage  -verbose");
-						var PSOutput = PowerShellInstance.Invoke();
+						PowerShellInstance.Invoke();
 						DataCenter.DynamicLoading.Print("Remove DragonCenter");
 						DataCenter.bInstalled_DC = false;
 						var errors = PowerShellInstance.Streams.Error;
@@ -649,7 +647,7 @@ namespace DCv2
 					using (System.Management.Automation.PowerShell PowerShellInstance = System.Management.Automation.PowerShell.Create())
 					{
 						PowerShellInstance.AddScript("get-appxpackage *9426SYVANOINTERNATION.CreatorCenter* | Remove-appxpackage -verbose");
-						var PSOutput = PowerShellInstance.Invoke();
+						PowerShellInstance.Invoke();
 						DataCenter.DynamicLoading.Print("Remove Creator Center ");
 						DataCenter.bInstalled_CC = false;
 						var errors = PowerShellInstance.Streams.Error;
@@ -672,7 +670,7 @@ namespace DCv2
 					using (System.Management.Automation.PowerShell PowerShellInstance = System.Management.Automation.PowerShell.Create())
 					{
 						PowerShellInstance.AddScript("get-appxpackage *9426SYVANOINTERNATION.BusinessCenter* | Remove-appxpackage -verbose");
-						var PSOutput = PowerShellInstance.Invoke();
+						PowerShellInstance.Invoke();
 						DataCenter.DynamicLoading.Print("Remove BusinessCenter ");
 						DataCenter.bInstalled_BC = false;
 						var errors = PowerShellInstance.Streams.Error;
